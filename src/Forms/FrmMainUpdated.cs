@@ -258,6 +258,7 @@ namespace Talrilia.Projects.NorreTor.Forms
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
             this.exitToolStripMenuItem.Size = new Size(103,22);
             this.exitToolStripMenuItem.Text = "Exit";
+            this.exitToolStripMenuItem.Click += new EventHandler(this.exitToolStripMenuItem_Click);
             // 
             // helpToolStripMenuItem
             // 
@@ -760,6 +761,10 @@ namespace Talrilia.Projects.NorreTor.Forms
         {
             InitializeForm();
         }
+        private void exitToolStripMenuItem_Click(object sender,EventArgs e)
+        {
+            Close();
+        }
         private void _toolStripButtonStartMigration_Click(object sender,EventArgs e)
         {
             StartMigration();
@@ -944,7 +949,7 @@ namespace Talrilia.Projects.NorreTor.Forms
             // An empty setting falls back to scripts.txt in the process's current directory, not
             // the executable's folder. For example, a current directory of C:\tools gives
             // C:\tools\scripts.txt.
-            string filePath = (String.IsNullOrEmpty(Settings.Default.ScriptsFilePath) ? Directory.GetCurrentDirectory() + @"\scripts.txt" : Settings.Default.ScriptsFilePath);
+            string filePath = (String.IsNullOrEmpty(Settings.Default.ScriptsFilePath) ? Path.Combine(Directory.GetCurrentDirectory(),"scripts.txt") : Settings.Default.ScriptsFilePath);
 
             // A missing file only produces a warning. The script box stays empty and a migration
             // can still be started.
@@ -1251,9 +1256,9 @@ namespace Talrilia.Projects.NorreTor.Forms
             properties._databaseNameAccume = properties._dataSourceNameAccume;
 
             // Set information for all root folders
-            properties.AppendAccessDatabases(_treeNodeDatabaseFolder,String.Format("{0}\\{1}",_softwin3Folder,_textBoxDatabaseFolder.Text));
-            properties.AppendAccessDatabases(_treeNodeAuditFolder,String.Format("{0}\\{1}",_softwin3Folder,_textBoxAuditFolder.Text));
-            properties.AppendAccessDatabases(_treeNodeLoggingFolder,String.Format("{0}\\{1}",_softwin3Folder,_textBoxLogFolder.Text));
+            properties.AppendAccessDatabases(_treeNodeDatabaseFolder,Path.Combine(_softwin3Folder,_textBoxDatabaseFolder.Text));
+            properties.AppendAccessDatabases(_treeNodeAuditFolder,Path.Combine(_softwin3Folder,_textBoxAuditFolder.Text));
+            properties.AppendAccessDatabases(_treeNodeLoggingFolder,Path.Combine(_softwin3Folder,_textBoxLogFolder.Text));
 
             // Set the transformation SQL query list
             properties.SetAdditionalQueries(_textBoxPostMigrateScripts);
@@ -1387,10 +1392,8 @@ namespace Talrilia.Projects.NorreTor.Forms
             for(int i = 0; i < folders.Length; i++)
             {
                 // The path is reduced to a bare folder name. For example, "C:\softwin3\Audit"
-                // becomes "c:\softwin3\audit", then "\audit", then "audit", which is then compared
-                // case-insensitively with the text box.
-                string subFolder = folders[i].ToLower().Replace(_softwin3Folder.ToLower(),String.Empty);
-                subFolder = subFolder.Replace(@"\",String.Empty);
+                // becomes "Audit", which is then compared case-insensitively with the text box.
+                string subFolder = Path.GetFileName(folders[i]);
 
                 // The four checks are independent. A folder that is not found leaves its node
                 // field null.
@@ -1453,8 +1456,7 @@ namespace Talrilia.Projects.NorreTor.Forms
                 // The full path is reduced to a lower-case file name. For example,
                 // "C:\softwin3\database\Sales.MDB" becomes "sales.mdb", and that is the text the
                 // node displays.
-                string databaseFile = files[i].ToLower().Replace(folderPath.ToLower(),String.Empty);
-                databaseFile = databaseFile.Replace(@"\",String.Empty);
+                string databaseFile = Path.GetFileName(files[i]).ToLower();
 
                 // The skip list applies only to the data folder and is compared
                 // case-insensitively. The same names in other folders are still listed.
