@@ -1259,6 +1259,7 @@ namespace Talrilia.Projects.NorreTor.Forms
             properties.AppendAccessDatabases(_treeNodeDatabaseFolder,Path.Combine(_softwin3Folder,_textBoxDatabaseFolder.Text));
             properties.AppendAccessDatabases(_treeNodeAuditFolder,Path.Combine(_softwin3Folder,_textBoxAuditFolder.Text));
             properties.AppendAccessDatabases(_treeNodeLoggingFolder,Path.Combine(_softwin3Folder,_textBoxLogFolder.Text));
+            properties.AppendAccessDatabases(_treeNodeAccumeFolder,Path.Combine(_softwin3Folder,_textBoxAccumeFolder.Text));
 
             // Set the transformation SQL query list
             properties.SetAdditionalQueries(_textBoxPostMigrateScripts);
@@ -1356,6 +1357,7 @@ namespace Talrilia.Projects.NorreTor.Forms
             {
                 // Load the back-end processing worker
                 _migrationWorker.Properties = properties;
+                _migrationWorker.MainForm = this;
 
                 // Start the worker process
                 _migrationWorker.StartWorker(0);
