@@ -185,6 +185,7 @@ namespace Talrilia.Projects.NorreTor
                 }
             }
 
+            // Every row but those of the files that failed is a table
             tableCount = gridRow - failures.Count;
             return databases;
         }
