@@ -35,15 +35,23 @@ namespace Talrilia.Projects.NorreTor
         private volatile bool _stopRequested;
 
         /// <summary>
+        /// The tables created in this run, as destination.table, which later files add to.
+        /// </summary>
+        private readonly HashSet<string> _createdTables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>
         /// SQL Server column type for each .NET type that an Access column reads as. Strings are
         /// handled apart, by their size.
         /// </summary>
         private static readonly Dictionary<Type,string> _sqlTypes = new Dictionary<Type,string>
         {
+            { typeof(byte),"tinyint" },
+            { typeof(short),"smallint" },
             { typeof(int),"int" },
             { typeof(decimal),"money" },
             { typeof(DateTime),"datetime" },
             { typeof(bool),"bit" },
+            { typeof(float),"real" },
             { typeof(double),"float" },
             { typeof(byte[]),"image" }
         };
@@ -106,6 +114,8 @@ namespace Talrilia.Projects.NorreTor
         {
             List<string> failures = new List<string>();
             string summary;
+
+            _createdTables.Clear();
 
             try
             {
@@ -254,8 +264,8 @@ namespace Talrilia.Projects.NorreTor
         }
 
         /// <summary>
-        /// Creates the table in its destination database, replacing one of the same name, and
-        /// copies its rows. Returns the number of rows copied.
+        /// Creates the table in its destination database, replacing one of the same name left
+        /// from before this run, and copies its rows. Returns the number of rows copied.
         /// </summary>
         private int MigrateTable(DataTable table,string destination)
         {
@@ -272,16 +282,21 @@ namespace Talrilia.Projects.NorreTor
 
             using(SqlServerDB sqlDB = new SqlServerDB(Properties._sqlServerInstanceName,destination,Properties._sqlAdminUserID,Properties._sqlAdminUserPassword))
             {
-                try
+                // Another file of the same folder may have created it in this run already
+                if(!_createdTables.Contains(destination + "." + table.TableName))
                 {
-                    sqlDB.ExecuteNonQuery("DROP TABLE " + QuoteName(table.TableName));
-                }
-                catch(Exception)
-                {
-                    // There is no table of that name yet
-                }
+                    try
+                    {
+                        sqlDB.ExecuteNonQuery("DROP TABLE " + QuoteName(table.TableName));
+                    }
+                    catch(Exception)
+                    {
+                        // There is no table of that name yet
+                    }
 
-                sqlDB.ExecuteNonQuery(String.Format("CREATE TABLE {0} ({1})",QuoteName(table.TableName),String.Join(", ",columnDefinitions.ToArray())));
+                    sqlDB.ExecuteNonQuery(String.Format("CREATE TABLE {0} ({1})",QuoteName(table.TableName),String.Join(", ",columnDefinitions.ToArray())));
+                    _createdTables.Add(destination + "." + table.TableName);
+                }
 
                 string insert = String.Format("INSERT INTO {0} ({1}) VALUES ({2})",QuoteName(table.TableName),String.Join(", ",columnNames.ToArray()),String.Join(", ",parameterNames.ToArray()));
 

@@ -36,8 +36,10 @@ namespace Talrilia.Projects.NorreTor.Tests
                     "INSERT INTO Customers VALUES (1, 'Ann', 'First', 12.5, '2020-01-02 10:30:00', 1, 4.5, 3, X'0102');" +
                     "INSERT INTO Customers VALUES (2, 'Bob', NULL, 0, '2021-06-30 00:00:00', 0, 3.25, 7, NULL);");
                 sample.Access("audit","audit.mdb","CREATE TABLE AuditTrail (ID COUNTER, Action TEXT(100)); INSERT INTO AuditTrail VALUES (1, 'login');");
-                sample.Access("log","logging.mdb","CREATE TABLE Events (ID COUNTER, Message MEMO); INSERT INTO Events VALUES (1, 'started');");
+                sample.Access("log","logging.mdb","CREATE TABLE Events (ID COUNTER, Message MEMO, Level SHORT, Flags BYTE, Weight SINGLE); INSERT INTO Events VALUES (1, 'started', -2, 200, 0.25);");
                 sample.Access("accume","accume.mdb","CREATE TABLE Totals (ID COUNTER, Amount DOUBLE); INSERT INTO Totals VALUES (1, 1.5);");
+                // A second file of the folder with a table of the same name adds to it
+                sample.Access("accume","branch.mdb","CREATE TABLE Totals (ID COUNTER, Amount DOUBLE); INSERT INTO Totals VALUES (2, 2.5);");
                 File.WriteAllText("scripts.txt","UPDATE Customers SET Notes = 'updated' WHERE ID = 2\n");
 
                 using(TestForm form = ReadyForm(sample))
@@ -47,12 +49,12 @@ namespace Talrilia.Projects.NorreTor.Tests
                     Assert.Equal(new[] { "'Ann'|'First'|12.5|'2020-01-02 10:30:00'|1|4.5|3|X'0102'","'Bob'|'updated'|0|'2021-06-30 00:00:00'|0|3.25|7|NULL" },
                         sample.Query("DB_SOLNOVAN_DATA","SELECT quote(Name)||'|'||quote(Notes)||'|'||quote(Balance)||'|'||quote(Joined)||'|'||quote(Active)||'|'||quote(Rating)||'|'||quote(Visits)||'|'||quote(Photo) FROM Customers ORDER BY ID"));
                     Assert.Equal("login",sample.Query("DB_SOLNOVAN_AUDIT","SELECT Action FROM AuditTrail").Single());
-                    Assert.Equal("started",sample.Query("DB_SOLNOVAN_LOGGING","SELECT Message FROM Events").Single());
-                    Assert.Equal("1.5",sample.Query("DB_SOLNOVAN_ACCUME","SELECT Amount FROM Totals").Single());
+                    Assert.Equal("'started'|-2|200|0.25",sample.Query("DB_SOLNOVAN_LOGGING","SELECT quote(Message)||'|'||quote(Level)||'|'||quote(Flags)||'|'||quote(Weight) FROM Events").Single());
+                    Assert.Equal(new[] { "1.5","2.5" },sample.Query("DB_SOLNOVAN_ACCUME","SELECT Amount FROM Totals ORDER BY ID"));
 
-                    Assert.Equal(new[] { "2 rows migrated","1 rows migrated","1 rows migrated","1 rows migrated" },form.GridStatuses());
-                    Assert.Equal("Migration completed: 4 of 4 tables migrated, 0 failed.",form.Status);
-                    Assert.Equal("Migration: Migration completed: 4 of 4 tables migrated, 0 failed.",form.Seen.Last());
+                    Assert.Equal(new[] { "2 rows migrated","1 rows migrated","1 rows migrated","1 rows migrated","1 rows migrated" },form.GridStatuses());
+                    Assert.Equal("Migration completed: 5 of 5 tables migrated, 0 failed.",form.Status);
+                    Assert.Equal("Migration: Migration completed: 5 of 5 tables migrated, 0 failed.",form.Seen.Last());
                     Assert.True(form.Get<ToolStripButton>("_toolStripButtonStartMigration").Enabled);
 
                     using(RegistryKey dataSource = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\ODBC\ODBC.INI\DB_SOLNOVAN_ACCUME"))

@@ -1,8 +1,8 @@
 // Stand-in for Microsoft's Access engine and the maker's provider for it
 // (Talrilia.CALLAREL_Database.Providers.Microsoft.Access). The engine can't run here, so an .mdb
 // file is a SQLite database (read through Mono.Data.Sqlite) whose columns carry Access type names:
-// TEXT(n), MEMO, LONG, COUNTER, CURRENCY, DATETIME, YESNO, DOUBLE, OLEOBJECT. Values come back
-// with the .NET types that the engine gives for those names.
+// TEXT(n), MEMO, BYTE, SHORT, LONG, COUNTER, SINGLE, CURRENCY, DATETIME, YESNO, DOUBLE, OLEOBJECT.
+// Values come back with the .NET types that the engine gives for those names.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -24,11 +24,14 @@ namespace Talrilia.CALLAREL_Database.Providers.Microsoft.Access
         {
             { "TEXT",typeof(string) },
             { "MEMO",typeof(string) },
+            { "BYTE",typeof(byte) },
+            { "SHORT",typeof(short) },
             { "LONG",typeof(int) },
             { "COUNTER",typeof(int) },
             { "CURRENCY",typeof(decimal) },
             { "DATETIME",typeof(DateTime) },
             { "YESNO",typeof(bool) },
+            { "SINGLE",typeof(float) },
             { "DOUBLE",typeof(double) },
             { "OLEOBJECT",typeof(byte[]) }
         };
