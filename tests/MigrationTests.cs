@@ -93,6 +93,14 @@ namespace Talrilia.Projects.NorreTor.Tests
                     Assert.Equal("5000",sample.Query("DB_SOLNOVAN_DATA","SELECT COUNT(*) FROM Big").Single());
                     Assert.StartsWith("Migration aborted: ",form.Status);
                     Assert.True(form.Get<ToolStripButton>("_toolStripButtonStartMigration").Enabled);
+
+                    // Closing the window during a migration asks and stops it in the same way
+                    form.Get<ToolStripButton>("_toolStripButtonStartMigration").PerformClick();
+                    ((ToolStripMenuItem)form.MainMenuStrip.Items[0]).DropDownItems.Cast<ToolStripItem>().Single(item => item.Text == "Exit").PerformClick();
+
+                    Assert.False(form.Worker.IsThreadRunning);
+                    Assert.True(form.IsDisposed);
+                    Assert.StartsWith("Migration: Migration aborted: ",form.Seen.Last());
                 }
             }
         }

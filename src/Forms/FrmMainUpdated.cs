@@ -733,6 +733,7 @@ namespace Talrilia.Projects.NorreTor.Forms
             this.Text = "Softwin3 SQL Database Migration Toolkit";
             this.WindowState = FormWindowState.Maximized;
             this.Load += new EventHandler(this.FrmMainUpdated_Load);
+            this.FormClosing += new FormClosingEventHandler(this.FrmMainUpdated_FormClosing);
             this._menuStripMain.ResumeLayout(false);
             this._menuStripMain.PerformLayout();
             this._statusStripMain.ResumeLayout(false);
@@ -760,6 +761,15 @@ namespace Talrilia.Projects.NorreTor.Forms
         private void FrmMainUpdated_Load(object sender,EventArgs e)
         {
             InitializeForm();
+        }
+        /// <summary>
+        /// Closing during a migration asks as Abort Migration does, and the window stays open
+        /// when the user refuses.
+        /// </summary>
+        private void FrmMainUpdated_FormClosing(object sender,FormClosingEventArgs e)
+        {
+            _toolStripButtonAbortMigration_Click(sender,e);
+            e.Cancel = _migrationWorker.IsThreadRunning;
         }
         private void exitToolStripMenuItem_Click(object sender,EventArgs e)
         {
