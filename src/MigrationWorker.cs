@@ -283,7 +283,9 @@ namespace Talrilia.Projects.NorreTor
             using(SqlServerDB sqlDB = new SqlServerDB(Properties._sqlServerInstanceName,destination,Properties._sqlAdminUserID,Properties._sqlAdminUserPassword))
             {
                 // Another file of the same folder may have created it in this run already
-                if(!_createdTables.Contains(destination + "." + table.TableName))
+                string createdName = destination + "." + table.TableName;
+
+                if(!_createdTables.Contains(createdName))
                 {
                     try
                     {
@@ -295,7 +297,7 @@ namespace Talrilia.Projects.NorreTor
                     }
 
                     sqlDB.ExecuteNonQuery(String.Format("CREATE TABLE {0} ({1})",QuoteName(table.TableName),String.Join(", ",columnDefinitions.ToArray())));
-                    _createdTables.Add(destination + "." + table.TableName);
+                    _createdTables.Add(createdName);
                 }
 
                 string insert = String.Format("INSERT INTO {0} ({1}) VALUES ({2})",QuoteName(table.TableName),String.Join(", ",columnNames.ToArray()),String.Join(", ",parameterNames.ToArray()));
