@@ -863,7 +863,7 @@ namespace Talrilia.Projects.NorreTor.Forms
                 return new GenericMethodResult(e);
             }
 
-            return new GenericMethodResult((object)instances);
+            return new GenericMethodResult(instances);
         }
 
         /// <summary>
@@ -887,7 +887,7 @@ namespace Talrilia.Projects.NorreTor.Forms
                 return new GenericMethodResult(e);
             }
 
-            return new GenericMethodResult((object)version);
+            return new GenericMethodResult(version);
         }
         #endregion
 
