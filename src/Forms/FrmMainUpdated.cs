@@ -1140,7 +1140,7 @@ namespace Talrilia.Projects.NorreTor.Forms
         }
 
         /// <summary>
-        /// Completes the selected tree view folder node, 
+        /// Includes the selected tree view folder node, 
         /// and all its contents for migration.
         /// </summary>
         protected void IncludeSelectedFolder()
@@ -1188,7 +1188,7 @@ namespace Talrilia.Projects.NorreTor.Forms
         }
 
         /// <summary>
-        /// Completes the selected tree view database node, 
+        /// Includes the selected tree view database node, 
         /// and all its contents for migration.
         /// </summary>
         protected void IncludeSelectedDatabase()
